@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonClickBack : MonoBehaviour 
+{
+	public void Play()
+	{
+		Application.LoadLevel("Title");
+	}
+}

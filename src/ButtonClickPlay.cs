@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonClickPlay : MonoBehaviour 
+{
+	public void Play()
+	{
+		Application.LoadLevel("WaveGame");			
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonClickStory : MonoBehaviour 
+{
+	public void Play()
+	{
+		Application.LoadLevel("Story");			
+	}
+}
