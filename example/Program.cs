@@ -53,6 +53,6 @@ public static class Program
 			+ $"  obstacles {Object.FindObjectsOfType<ObstacleMove>().Length}");
 	}
 
-	static int Shown(GameObject container) =>
+	public static int Shown(GameObject container) =>
 		Enumerable.Range(0, container.transform.childCount).Count(i => container.transform.GetChild(i).gameObject.activeSelf);
 }

@@ -55,7 +55,7 @@ public static class Scenes
 		Hearts = Child(hud, "Hearts");
 		WaveIcons = Child(hud, "Wave icons");
 		Health = hud.AddComponent<HealthController>();
-		Set(Health, "_heartContainer", Hearts, "_waveContainer", WaveIcons, "_heartsPrefab", Sprite("heart"), "_waveIconPrefab", Sprite("wave icon"));
+		Set(Health, "_heartContainer", Hearts, "_waveContainer", WaveIcons, "_heartsPrefab", Host.Prefab(Sprite("heart")), "_waveIconPrefab", Host.Prefab(Sprite("wave icon")));
 
 		GameObject playerObject = Body("Player", "Untagged", new Vector3(0, -2, 0));
 		playerObject.AddComponent<AudioSource>();
@@ -89,7 +89,7 @@ public static class Scenes
 		GameObject bogus = Child(dead, "bogus");
 		bogus.SetActive(false);
 		Set(dead.AddComponent<Rotate>(), "_bogusText", bogus);
-		return dead;
+		return Host.Prefab(dead);
 	}
 
 	static GameObject DeadBoard()
@@ -98,7 +98,7 @@ public static class Scenes
 		BoardDead board = dead.AddComponent<BoardDead>();
 		foreach (string field in BoardSprites)
 			Set(board, field, Art(field));
-		return dead;
+		return Host.Prefab(dead);
 	}
 
 	static GameObject Obstacle(string name)
@@ -109,12 +109,11 @@ public static class Scenes
 		return Host.Prefab(obstacle);
 	}
 
-	// A prefab showing one sprite.
 	static GameObject Sprite(string name)
 	{
-		var prefab = new GameObject(name);
-		prefab.AddComponent<SpriteRenderer>().sprite = Art(name);
-		return Host.Prefab(prefab);
+		var obj = new GameObject(name);
+		obj.AddComponent<SpriteRenderer>().sprite = Art(name);
+		return obj;
 	}
 
 	static GameObject Body(string name, string tag, Vector3 position)

@@ -66,8 +66,6 @@ namespace UnityEngine
 		}
 
 		internal N.Vector3 ToNumerics() => new N.Vector3(x, y, z);
-
-		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
 
 	public struct Quaternion
