@@ -55,7 +55,7 @@ public static class Scenes
 		Hearts = Child(hud, "Hearts");
 		WaveIcons = Child(hud, "Wave icons");
 		Health = hud.AddComponent<HealthController>();
-		Set(Health, "_heartContainer", Hearts, "_waveContainer", WaveIcons, "_heartsPrefab", Host.Prefab(Sprite("heart")), "_waveIconPrefab", Host.Prefab(Sprite("wave icon")));
+		Set(Health, "_heartContainer", Hearts, "_waveContainer", WaveIcons, "_heartsPrefab", Host.Prefab(SpriteObject("heart")), "_waveIconPrefab", Host.Prefab(SpriteObject("wave icon")));
 
 		GameObject playerObject = Body("Player", "Untagged", new Vector3(0, -2, 0));
 		playerObject.AddComponent<AudioSource>();
@@ -85,7 +85,7 @@ public static class Scenes
 
 	static GameObject DeadPlayer()
 	{
-		GameObject dead = Sprite("dead player");
+		GameObject dead = SpriteObject("dead player");
 		GameObject bogus = Child(dead, "bogus");
 		bogus.SetActive(false);
 		Set(dead.AddComponent<Rotate>(), "_bogusText", bogus);
@@ -94,7 +94,7 @@ public static class Scenes
 
 	static GameObject DeadBoard()
 	{
-		GameObject dead = Sprite("dead board");
+		GameObject dead = SpriteObject("dead board");
 		BoardDead board = dead.AddComponent<BoardDead>();
 		foreach (string field in BoardSprites)
 			Set(board, field, Art(field));
@@ -109,7 +109,7 @@ public static class Scenes
 		return Host.Prefab(obstacle);
 	}
 
-	static GameObject Sprite(string name)
+	static GameObject SpriteObject(string name)
 	{
 		var obj = new GameObject(name);
 		obj.AddComponent<SpriteRenderer>().sprite = Art(name);
