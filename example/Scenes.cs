@@ -9,7 +9,6 @@ public static class Scenes
 	public static GameObject Hearts, WaveIcons;
 	public static GameObject[] MultiplierTexts;
 	public static BeatHit Beat;
-	public static AudioSource Threshold;
 	public static Huey Huey;
 
 	static readonly string[] BoardSprites = { "_boardUpSprite", "_boardRightUpSprite", "_boardLeftUpSprite", "_boardRightSprite", "_boardLeftSprite" };
@@ -41,11 +40,11 @@ public static class Scenes
 		AudioSource music = audio.AddComponent<AudioSource>();
 		music.clip = AudioClip.Create("music", 16000, 1, 8000, false);
 		music.Play();
-		Threshold = audio.AddComponent<AudioSource>();
-		Threshold.clip = AudioClip.Create("beats", 16000, 1, 8000, false);
-		Threshold.clip.SetData(Enumerable.Range(0, 16000).Select(i => i < 800 ? 0.5f : 0).ToArray(), 0);
-		Threshold.Play();
-		Set(audio.AddComponent<AudioManager>(), "_beatHit", Beat, "_audioSourceMain", music, "_audioSourceThreshold", Threshold);
+		AudioSource threshold = audio.AddComponent<AudioSource>();
+		threshold.clip = AudioClip.Create("beats", 16000, 1, 8000, false);
+		threshold.clip.SetData(Enumerable.Range(0, 16000).Select(i => i < 800 ? 0.5f : 0).ToArray(), 0);
+		threshold.Play();
+		Set(audio.AddComponent<AudioManager>(), "_beatHit", Beat, "_audioSourceMain", music, "_audioSourceThreshold", threshold);
 
 		GameObject wave = Body("Wave", "Wave", Vector3.zero);
 		Set(wave.AddComponent<Wave>(), "_waveUpSprite", Renderer(wave, "wave up"), "_waveSideSprite", Renderer(wave, "wave side"));
