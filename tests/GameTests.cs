@@ -248,6 +248,7 @@ public class GameTests
 		Hurt(At);
 		Play(1 / 60f);
 		Assert.False(Player.gameObject.activeSelf);
+		Assert.Contains(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip.name is "ouch" or "argh");
 		Rotate dead = Object.FindObjectOfType<Rotate>();
 		BoardDead board = Object.FindObjectOfType<BoardDead>();
 		Vector3 start = dead.transform.position;

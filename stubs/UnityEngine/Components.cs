@@ -71,6 +71,7 @@ namespace UnityEngine
 
 		public int samples { get; private set; }
 		public int frequency { get; private set; }
+		public float length => samples / (float)frequency;
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
 			new AudioClip { name = name, samples = lengthSamples, _channels = channels, frequency = frequency, _data = new float[lengthSamples * channels] };
@@ -93,9 +94,12 @@ namespace UnityEngine
 	public class AudioSource : Component
 	{
 		internal float _playTime;
+		bool _playing;
 
 		public AudioClip clip { get; set; }
-		public bool isPlaying { get; private set; }
+
+		// Not while its object is inactive.
+		public bool isPlaying => _playing && gameObject.activeInHierarchy;
 
 		// Advances with time while playing, wrapping at the clip's end.
 		public int timeSamples => clip == null ? 0 : (int)(_playTime * clip.frequency) % clip.samples;
@@ -103,7 +107,18 @@ namespace UnityEngine
 		public void Play()
 		{
 			_playTime = 0;
-			isPlaying = true;
+			_playing = true;
+		}
+
+		// On an object of its own, destroyed when the clip ends.
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+		{
+			var obj = new GameObject("One shot audio");
+			obj.transform.position = position;
+			AudioSource source = obj.AddComponent<AudioSource>();
+			source.clip = clip;
+			source.Play();
+			Destroy(obj, clip.length);
 		}
 	}
 }

@@ -77,8 +77,7 @@ public class Player : Actor {
 		if (_healthController._health <= 0) {
 			Instantiate(_deadPlayer, _sprite.transform.position, Quaternion.identity);
 			Instantiate(_deadBoard, _boardSprite.transform.position, Quaternion.identity);
-			_soundSource.clip = _hurtSounds[Random.Range(0, _hurtSounds.Length)];
-			_soundSource.Play();
+			AudioSource.PlayClipAtPoint(_hurtSounds[Random.Range(0, _hurtSounds.Length)], transform.position);
 			gameObject.SetActive(false);
 		}
 		
