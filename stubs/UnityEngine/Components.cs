@@ -94,12 +94,9 @@ namespace UnityEngine
 	public class AudioSource : Component
 	{
 		internal float _playTime;
-		bool _playing;
 
 		public AudioClip clip { get; set; }
-
-		// Not while its object is inactive.
-		public bool isPlaying => _playing && gameObject.activeInHierarchy;
+		public bool isPlaying { get; private set; }
 
 		// Advances with time while playing, wrapping at the clip's end.
 		public int timeSamples => clip == null ? 0 : (int)(_playTime * clip.frequency) % clip.samples;
@@ -107,7 +104,7 @@ namespace UnityEngine
 		public void Play()
 		{
 			_playTime = 0;
-			_playing = true;
+			isPlaying = true;
 		}
 
 		// On an object of its own, destroyed when the clip ends.
