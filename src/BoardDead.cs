@@ -15,13 +15,13 @@ public class BoardDead : Actor {
 	
 	SpriteRenderer _sprite;
 	
-	float _sine = 1;
+	float _sign = 1;
 	
 	// Use this for initialization
 	void Start () {
 		
 		if (Random.Range(0, 1) > 0.5f) {
-			_sine *= -1;	
+			_sign *= -1;	
 		}
 		
 		_motion = new Vector3(Random.Range(-1.0f, 1.0f), Random.Range(0.0f, 1.0f), 0).normalized;
