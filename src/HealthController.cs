@@ -24,13 +24,13 @@ public class HealthController : MonoBehaviour {
 		_health = _startHealth;
 		
 		for (int i = 0; i < _startHealth; i++) {
-			GameObject heart = Instantiate(_heartsPrefab, transform.position, Quaternion.identity) as GameObject;
+			GameObject heart = Instantiate(_heartsPrefab, transform.position, Quaternion.identity);
 			heart.transform.parent = _heartContainer.transform;
 			heart.transform.localScale = Vector3.one;
 		}
 		
 		for (int i = 0; i < _maxWaves; i++) {
-			GameObject _waveIcon = Instantiate(_waveIconPrefab, transform.position, Quaternion.identity) as GameObject;
+			GameObject _waveIcon = Instantiate(_waveIconPrefab, transform.position, Quaternion.identity);
 			_waveIcon.transform.parent = _waveContainer.transform;
 			_waveIcon.transform.localScale = Vector3.one;
 		}

@@ -40,7 +40,7 @@ public class InputController : MonoBehaviour {
 			end = start + Vector2.right + Vector2.up/10;
 		}
 	
-		GameObject go = Instantiate(WavePrefab, new Vector3(start.x, start.y, 0), Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(WavePrefab, new Vector3(start.x, start.y, 0), Quaternion.identity);
 		Wave wave = go.GetComponent<Wave>();
 		Vector2 motion = (end - start).normalized * 4;
 		wave.SetMotion(motion);

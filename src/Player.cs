@@ -168,7 +168,7 @@ public class Player : Actor {
 		}
 
 		if (_hurt) {
-			_sprite.sprite = _hurtSprite[(int)Mathf.Clamp(GetIndex(), 0, 2)];
+			_sprite.sprite = _hurtSprite[Mathf.Clamp(GetIndex(), 0, 2)];
 			
 			if (_direction == Direction.DownLeft || _direction == Direction.Left) {
 				_sprite.flipX = false;
