@@ -130,8 +130,6 @@ public class Player : Actor {
 		
 		transform.localScale = GetScale(new Vector3(2, 2, 2));
 		
-		Vector3 rotationVector = Quaternion.LookRotation(Vector3.forward, _motion).eulerAngles;
-	
 		_spriteIndex += Time.deltaTime * 4;
 		if (_spriteIndex > 3) {
 			_spriteIndex = 0;
