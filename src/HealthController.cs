@@ -30,9 +30,9 @@ public class HealthController : MonoBehaviour {
 		}
 		
 		for (int i = 0; i < _maxWaves; i++) {
-			GameObject _waveIcon = Instantiate(_waveIconPrefab, transform.position, Quaternion.identity);
-			_waveIcon.transform.parent = _waveContainer.transform;
-			_waveIcon.transform.localScale = Vector3.one;
+			GameObject waveIcon = Instantiate(_waveIconPrefab, transform.position, Quaternion.identity);
+			waveIcon.transform.parent = _waveContainer.transform;
+			waveIcon.transform.localScale = Vector3.one;
 		}
 		
 	}
@@ -40,10 +40,10 @@ public class HealthController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		Wave[] _waves = FindObjectsOfType<Wave>();
+		Wave[] waves = FindObjectsOfType<Wave>();
 		
 		for (int i = 0; i < _waveContainer.transform.childCount; i++) {
-			if (i < _waves.Length) {
+			if (i < waves.Length) {
 				_waveContainer.transform.GetChild(i).gameObject.SetActive(false);
 			} else {
 				_waveContainer.transform.GetChild(i).gameObject.SetActive(true);	
